@@ -47,7 +47,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
 
         public Connections connections { get { return _connections; } }
 
-        public IServiceProvider ServiceProvider { get { return _serviceProvider; } }
+        public IServiceProvider ServiceProvider { get { return _serviceProvider; } set { _serviceProvider = value; } }
 
 
         /// <summary>

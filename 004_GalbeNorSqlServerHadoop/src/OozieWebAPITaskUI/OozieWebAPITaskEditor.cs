@@ -154,7 +154,7 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
         public IServiceProvider ServiceProvider
         {
             get { return _serviceProvider; }
-            private set { _serviceProvider = value; }
+            set { _serviceProvider = value; }
         }
 
         OozieWebAPITaskProperties properties;
