@@ -1354,7 +1354,6 @@ namespace GalbeNor.SqlServer.Hadoop
                     (operation == "LISTSTATUS") ||
                     (operation == "GETCONTENTSUMMARY") ||
                     (operation == "GETFILECHECKSUM") ||
-                    (operation == "GETHOMEDIRECTORY") ||
                     (operation == "MKDIRS") ||
                     (operation == "RENAME") ||
                     (operation == "SETREPLICATION") ||
