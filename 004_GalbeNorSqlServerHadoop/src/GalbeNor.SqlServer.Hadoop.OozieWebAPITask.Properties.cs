@@ -138,7 +138,7 @@ namespace GalbeNor.SqlServer.Hadoop
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 return new TypeConverter.StandardValuesCollection(new string[] {
-                    "standard",
+                    "standard ",
                     "mapreduce",
                     "pig",
                     "hive"
