@@ -311,7 +311,7 @@ namespace GalbeNor.SqlServer.Hadoop
                         pathPrefix = "/oozie/v1/job/";
                         _action = "start";
                         break;
-                    case "SUBSPEND JOB":
+                    case "SUSPEND JOB":
                         crudMethod = "PUT";
                         pathPrefix = "/oozie/v1/job/";
                         _action = "suspend";
@@ -428,7 +428,7 @@ namespace GalbeNor.SqlServer.Hadoop
                         return "PUT";
                     case "START JOB":
                         return "PUT";
-                    case "SUBSPEND JOB":
+                    case "SUSPEND JOB":
                         return "PUT";
                     case "RESUME JOB":
                         return "PUT";

@@ -828,6 +828,16 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             Close();
         }
 
+        /// <summary>
+        /// The private field that holds a BrowsableAttribute's value: "browsable" on the .NET Framework,
+        /// "<Browsable>k__BackingField" on Mono.
+        /// </summary>
+        private static FieldInfo BrowsableField(BrowsableAttribute attribute)
+        {
+            return attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance)
+                ?? attribute.GetType().GetField("<Browsable>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
         #region Methods
 
         /// <summary>
@@ -851,11 +861,11 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 if (isVariable == true)
                 {
                     // LocalPath
-                    FieldInfo fieldToChange1 = attribute1.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange1 = BrowsableField(attribute1);
                     fieldToChange1.SetValue(attribute1, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // LocalVariable
-                    FieldInfo fieldToChange2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange2 = BrowsableField(attribute2);
                     fieldToChange2.SetValue(attribute2, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // The literal path is cleared so that only the variable name is saved for this
@@ -865,11 +875,11 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 else
                 {
                     // LocalPath
-                    FieldInfo fieldToChange1 = attribute1.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange1 = BrowsableField(attribute1);
                     fieldToChange1.SetValue(attribute1, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // LocalVariable
-                    FieldInfo fieldToChange2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange2 = BrowsableField(attribute2);
                     fieldToChange2.SetValue(attribute2, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // The variable name is cleared so that only the literal path is saved for this
@@ -899,11 +909,11 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 if (isVariable == true)
                 {
                     // RemotePath
-                    FieldInfo fieldToChange1 = attribute1.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange1 = BrowsableField(attribute1);
                     fieldToChange1.SetValue(attribute1, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // RemoteVariable
-                    FieldInfo fieldToChange2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange2 = BrowsableField(attribute2);
                     fieldToChange2.SetValue(attribute2, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     properties.RemotePath = "";
@@ -911,11 +921,11 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 else
                 {
                     // RemotePath
-                    FieldInfo fieldToChange1 = attribute1.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange1 = BrowsableField(attribute1);
                     fieldToChange1.SetValue(attribute1, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // RemoteVariable
-                    FieldInfo fieldToChange2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange2 = BrowsableField(attribute2);
                     fieldToChange2.SetValue(attribute2, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     properties.RemoteVariable = "";
@@ -944,11 +954,11 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 if (isVariable == true)
                 {
                     // RenamePath
-                    FieldInfo fieldToChange1 = attribute1.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange1 = BrowsableField(attribute1);
                     fieldToChange1.SetValue(attribute1, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // RenameVariable
-                    FieldInfo fieldToChange2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange2 = BrowsableField(attribute2);
                     fieldToChange2.SetValue(attribute2, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     properties.RenamePath = "";
@@ -956,11 +966,11 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 else
                 {
                     // RenamePath
-                    FieldInfo fieldToChange1 = attribute1.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange1 = BrowsableField(attribute1);
                     fieldToChange1.SetValue(attribute1, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     // RenameVariable
-                    FieldInfo fieldToChange2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fieldToChange2 = BrowsableField(attribute2);
                     fieldToChange2.SetValue(attribute2, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
 
                     properties.RenameVariable = "";
@@ -1361,7 +1371,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                         PropertyDescriptor pdl = TypeDescriptor.GetProperties(properties)[pi.Name];
                         BrowsableAttribute al = (BrowsableAttribute)pdl.Attributes[typeof(BrowsableAttribute)];
 
-                        FieldInfo fieldToChangeL = al.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                        FieldInfo fieldToChangeL = BrowsableField(al);
                         fieldToChangeL.SetValue(al, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
                     }
                     else
@@ -1369,7 +1379,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                         PropertyDescriptor pdl = TypeDescriptor.GetProperties(properties)[pi.Name];
                         BrowsableAttribute al = (BrowsableAttribute)pdl.Attributes[typeof(BrowsableAttribute)];
 
-                        FieldInfo fieldToChangeL = al.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                        FieldInfo fieldToChangeL = BrowsableField(al);
                         fieldToChangeL.SetValue(al, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
                     }
                 }

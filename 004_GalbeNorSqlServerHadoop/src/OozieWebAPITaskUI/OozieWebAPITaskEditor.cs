@@ -685,6 +685,16 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
             this.Close();
         }
 
+        /// <summary>
+        /// The private field that holds a BrowsableAttribute's value: "browsable" on the .NET Framework,
+        /// "<Browsable>k__BackingField" on Mono.
+        /// </summary>
+        private static FieldInfo BrowsableField(BrowsableAttribute attribute)
+        {
+            return attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance)
+                ?? attribute.GetType().GetField("<Browsable>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
         private void IsSourcePathVariable(bool isVariable)
         {
             PropertyDescriptor descriptor = TypeDescriptor.GetProperties(properties)["SourcePath"];
@@ -698,13 +708,11 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                 if (isVariable)
                 {
                     // Hiding SourcePath and showing SourceVariable works by rewriting the private
-                    // "browsable" field of the attribute instance. If a later .NET version renames
-                    // that field, GetField returns null and the catch shows a message instead of
-                    // switching the fields.
-                    FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    // field that holds the attribute instance's value (see BrowsableField).
+                    FieldInfo fld = BrowsableField(attribute);
                     fld.SetValue(attribute, false);
 
-                    FieldInfo fld2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld2 = BrowsableField(attribute2);
                     fld2.SetValue(attribute2, true);
                     // The hidden field is cleared so that OK does not save a stale literal path
                     // next to a variable name. After this, only one of the pair holds a value.
@@ -713,10 +721,10 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                 }
                 else
                 {
-                    FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld = BrowsableField(attribute);
                     fld.SetValue(attribute, true);
 
-                    FieldInfo fld2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld2 = BrowsableField(attribute2);
                     fld2.SetValue(attribute2, false);
                     // The same rule holds the other way: with a literal path chosen, the variable
                     // name is cleared.
@@ -741,10 +749,10 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
             {
                 if (isVariable)
                 {
-                    FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld = BrowsableField(attribute);
                     fld.SetValue(attribute, false);
 
-                    FieldInfo fld2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld2 = BrowsableField(attribute2);
                     fld2.SetValue(attribute2, true);
                     // Clearing DestinationPath keeps exactly one of the destination pair filled
                     // when the values are written back on OK.
@@ -753,10 +761,10 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                 }
                 else
                 {
-                    FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld = BrowsableField(attribute);
                     fld.SetValue(attribute, true);
 
-                    FieldInfo fld2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld2 = BrowsableField(attribute2);
                     fld2.SetValue(attribute2, false);
                     // Switching back to a literal path discards the variable name, so toggling the
                     // flag twice loses whatever was typed before.
@@ -781,10 +789,10 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
             {
                 if (isVariable)
                 {
-                    FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld = BrowsableField(attribute);
                     fld.SetValue(attribute, false);
 
-                    FieldInfo fld2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld2 = BrowsableField(attribute2);
                     fld2.SetValue(attribute2, true);
                     // JobName is emptied so that only JobNameVariable is saved while the variable
                     // option is on.
@@ -793,10 +801,10 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                 }
                 else
                 {
-                    FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld = BrowsableField(attribute);
                     fld.SetValue(attribute, true);
 
-                    FieldInfo fld2 = attribute2.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo fld2 = BrowsableField(attribute2);
                     fld2.SetValue(attribute2, false);
                     // JobNameVariable is emptied so that only the literal JobName is saved while
                     // the variable option is off.
@@ -1074,7 +1082,7 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                         // changes that shared instance. Every property that carries the same
                         // attribute instance flips along with this one, which is why each show or
                         // hide call covers the whole field list at once.
-                        FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                        FieldInfo fld = BrowsableField(attribute);
                         fld.SetValue(attribute, true);
                     }
 
@@ -1082,7 +1090,7 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                     {
                         PropertyDescriptor descriptor = TypeDescriptor.GetProperties(properties)[pi.Name];
                         BrowsableAttribute attribute = (BrowsableAttribute)descriptor.Attributes[typeof(BrowsableAttribute)];
-                        FieldInfo fld = attribute.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+                        FieldInfo fld = BrowsableField(attribute);
                         fld.SetValue(attribute, false);
                     }
                 }
