@@ -29,7 +29,8 @@ static class Program
         if (!isNew)
         {
             saved.Load(path);
-            kind = saved.DocumentElement.Name == "HadoopWebHDFSTask" ? "WEBHDFS" : "OOZIE";
+            kind = saved.DocumentElement.Name == "HadoopWebHDFSTask" ? "WEBHDFS"
+                : saved.DocumentElement.Name == "OozieWebAPITask" ? "OOZIE" : saved.DocumentElement.Name;
         }
 
         Task task;
@@ -46,7 +47,8 @@ static class Program
         }
         else
         {
-            Console.Error.WriteLine("{0} does not exist: name the kind of task, WEBHDFS or OOZIE", path);
+            Console.Error.WriteLine(isNew ? "{0} does not exist: name the kind of task, WEBHDFS or OOZIE"
+                : "{0} holds no HadoopWebHDFSTask or OozieWebAPITask element", path);
             return 2;
         }
 
@@ -59,8 +61,16 @@ static class Program
         }
         TaskHost host = new TaskHost(task, variables);
         HostEvents events = new HostEvents(Console.Out);
-        if (!isNew)
-            ((IDTSComponentPersist)task).LoadFromXML(saved.DocumentElement, events);
+        try
+        {
+            if (!isNew)
+                ((IDTSComponentPersist)task).LoadFromXML(saved.DocumentElement, events);
+        }
+        catch (Exception ex)
+        {
+            Console.Error.WriteLine("LoadFromXML: {0}", ex.Message);
+            return 1;
+        }
 
         return args[0] == "run" ? Run(task, host, events) : Edit(task, host, ui, isNew, path, events);
     }
