@@ -50,9 +50,10 @@ namespace HadoopServers
                 return List(request);
             if (resource == "job" && (request.Method == "GET" || request.Method == "PUT"))
             {
-                Job job = jobs.FirstOrDefault(j => j.Id == path.Substring("/oozie/v1/job/".Length));
+                string id = path.Substring("/oozie/v1/job/".Length);
+                Job job = jobs.FirstOrDefault(j => j.Id == id);
                 if (job == null)
-                    return Error(404, "No job " + path.Substring("/oozie/v1/job/".Length));
+                    return Error(404, "No job " + id);
                 return request.Method == "GET" ? Show(request, job) : Act(request, job);
             }
             return Error(404, "Nothing is served at " + request.Method + " " + request.Path);

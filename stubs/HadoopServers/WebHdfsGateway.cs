@@ -70,14 +70,14 @@ namespace HadoopServers
                         Replication = int.Parse(request["replication"] ?? "3"),
                         BlockSize = long.Parse(request["blocksize"] ?? "134217728")
                     };
-                    return new Response(201, "application/octet-stream", new byte[0]);
+                    return Empty(201);
 
                 case "APPEND":
                     if (!isFile)
                         return Error(404, "FileNotFoundException", path + " is not a file");
                     using (FileStream stream = new FileStream(local, FileMode.Append))
                         stream.Write(request.Body, 0, request.Body.Length);
-                    return new Response(200, "application/octet-stream", new byte[0]);
+                    return Empty(200);
 
                 case "OPEN":
                     if (!isFile)
@@ -129,7 +129,7 @@ namespace HadoopServers
 
                 case "SETPERMISSION":
                     Of(path).Permission = request["permission"] ?? "755";
-                    return new Response(200, "application/octet-stream", new byte[0]);
+                    return Empty(200);
 
                 case "SETOWNER":
                     if (string.IsNullOrEmpty(request["owner"]) && string.IsNullOrEmpty(request["group"]))
@@ -137,7 +137,7 @@ namespace HadoopServers
                     Attributes owned = Of(path);
                     owned.Owner = string.IsNullOrEmpty(request["owner"]) ? owned.Owner : request["owner"];
                     owned.Group = string.IsNullOrEmpty(request["group"]) ? owned.Group : request["group"];
-                    return new Response(200, "application/octet-stream", new byte[0]);
+                    return Empty(200);
 
                 case "SETREPLICATION":
                     if (isDirectory)
@@ -252,6 +252,11 @@ namespace HadoopServers
         private static long Milliseconds(DateTime time)
         {
             return (long)(time - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+        }
+
+        private static Response Empty(int status)
+        {
+            return new Response(status, "application/octet-stream", new byte[0]);
         }
 
         private static Response Boolean(bool value)
