@@ -88,6 +88,14 @@ namespace GalbeNor.SqlServer.Hadoop.Tests
                 .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(grid.SelectedGridItem, old) });
         }
 
+        /// <summary>The operations that the grid's Operation drop-down offers; the task's own list must be the same.</summary>
+        static string[] Operations(Form view, Task task)
+        {
+            string[] offered = TypeDescriptor.GetProperties(Grid(view).SelectedObject)["Operation"].Converter.GetStandardValues().Cast<string>().ToArray();
+            Assert.Equal(offered, TypeDescriptor.GetProperties(task)["Operation"].Converter.GetStandardValues().Cast<string>());
+            return offered;
+        }
+
         static void Click(Form view, string button)
         {
             Find<Button>(view, b => b.Text == button).PerformClick();
@@ -100,6 +108,8 @@ namespace GalbeNor.SqlServer.Hadoop.Tests
             WebHDFSTask task = new WebHDFSTask { Operation = "RENAME", IsRemotePathVariable = true, RemoteVariable = "User::Remote", RenamePath = "/b" };
             Form view = Open(new HadoopWebHDFSTaskInterface(), task, new Variable("User::Remote", "a"));
             Assert.Equal(Expected("RemoteVariable", "IsRemotePathVariable", "Username", "RenamePath", "IsRenamePathVariable"), Rows(view));
+            Assert.Equal(new[] { "OPEN", "GETFILESTATUS", "LISTSTATUS", "GETCONTENTSUMMARY", "GETFILECHECKSUM", "GETHOMEDIRECTORY",
+                "CREATE", "MKDIRS", "RENAME", "SETREPLICATION", "SETOWNER", "SETPERMISSION", "APPEND", "DELETE" }, Operations(view, task));
 
             Edit(view, "IsRemotePathVariable", false);
             Assert.Equal(Expected("RemotePath", "IsRemotePathVariable", "Username", "RenamePath", "IsRenamePathVariable"), Rows(view));
@@ -142,6 +152,10 @@ namespace GalbeNor.SqlServer.Hadoop.Tests
             OozieWebAPITask task = new OozieWebAPITask { Operation = "GET JOB", IsJobNameVariable = true, JobNameVariable = "User::Job", DestinationPath = "/tmp/out" };
             Form view = Open(new OozieWebAPITaskInterface(), task, new Variable("User::Job", "0000001-W"));
             Assert.Equal(Expected("DestinationPath", "IsDestinationPathVariable", "JobNameVariable", "IsJobNameVariable", "Show", "ShowKillFlag"), Rows(view));
+            Assert.Equal(new[] { "GET STATUS", "SET STATUS", "GET VERSIONS", "GET OS-ENV",
+                "GET JAVA-SYS-PROPERTIES", "GET CONFIGURATION", "GET INSTRUMENTATION", "GET BUILD-VERSION", "GET AVAILABLE-TIMEZONES",
+                "GET QUEUE-DUMP", "GET JOBS", "GET BULK JOBS", "GET JOB", "SET COORDINATOR JOB", "START JOB", "SUSPEND JOB", "RESUME JOB",
+                "DRYRUN JOB", "CHANGE JOB", "RE-RUN JOB", "KILL JOB", "RE-RUN COORDINATOR JOB", "RE-RUN BUNDLE JOB", "SUBMIT JOB" }, Operations(view, task));
 
             Edit(view, "IsDestinationPathVariable", true);
             Assert.Equal(Expected("DestinationVariable", "IsDestinationPathVariable", "JobNameVariable", "IsJobNameVariable", "Show", "ShowKillFlag"), Rows(view));

@@ -40,9 +40,9 @@ namespace GalbeNor.SqlServer.Hadoop
 
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                // CREATE is the only operation the designer offers in this exclusive list. Other
-                // operation strings can still arrive through a loaded package or through code.
-                string[] data = new string[] { "CREATE"};
+                // Every operation that the task performs is offered in this exclusive list.
+                string[] data = new string[] { "OPEN", "GETFILESTATUS", "LISTSTATUS", "GETCONTENTSUMMARY", "GETFILECHECKSUM",
+                    "GETHOMEDIRECTORY", "CREATE", "MKDIRS", "RENAME", "SETREPLICATION", "SETOWNER", "SETPERMISSION", "APPEND", "DELETE" };
                 return new StandardValuesCollection(data);
             }
         }

@@ -23,11 +23,23 @@ namespace GalbeNor.SqlServer.Hadoop
             }
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                // Only CREATE is offered, so the default "OPEN" shows as the initial value but
-                // cannot be picked again once the user changes it.
+                // Every operation that the task performs is offered.
                 string[] operations = new string[]
 				{
-					"CREATE"
+					"OPEN",
+					"GETFILESTATUS",
+					"LISTSTATUS",
+					"GETCONTENTSUMMARY",
+					"GETFILECHECKSUM",
+					"GETHOMEDIRECTORY",
+					"CREATE",
+					"MKDIRS",
+					"RENAME",
+					"SETREPLICATION",
+					"SETOWNER",
+					"SETPERMISSION",
+					"APPEND",
+					"DELETE"
 				};
                 return new StandardValuesCollection(operations);
             }

@@ -1524,10 +1524,12 @@ namespace GalbeNor.SqlServer.Hadoop
 			public override TypeConverter.StandardValuesCollection GetStandardValues(
 				ITypeDescriptorContext context)
 			{
-				// Only SUBMIT JOB is offered in the designer list, and the list is exclusive, so
-				// other operations can be set only from code or saved XML.
+				// Every operation that the task performs is offered in the designer list.
 				return new TypeConverter.StandardValuesCollection(new string[] {
-					"SUBMIT JOB"
+					"GET STATUS", "SET STATUS", "GET VERSIONS", "GET OS-ENV", "GET JAVA-SYS-PROPERTIES", "GET CONFIGURATION",
+					"GET INSTRUMENTATION", "GET BUILD-VERSION", "GET AVAILABLE-TIMEZONES", "GET QUEUE-DUMP", "GET JOBS", "GET BULK JOBS",
+					"GET JOB", "SET COORDINATOR JOB", "START JOB", "SUSPEND JOB", "RESUME JOB", "DRYRUN JOB", "CHANGE JOB", "RE-RUN JOB",
+					"KILL JOB", "RE-RUN COORDINATOR JOB", "RE-RUN BUNDLE JOB", "SUBMIT JOB"
 				});
 			}
 		}

@@ -48,8 +48,7 @@ namespace GalbeNor.SqlServer.Hadoop
         }
 
         /// <summary>
-        /// Offers only "SUBMIT JOB" in the grid. The Operation setter and CRUDMethod also handle
-        /// many other operation names that can only be assigned from code.
+        /// Offers in the grid every operation that the Operation setter and CRUDMethod handle.
         /// </summary>
         internal class OperationPropertyConverter : StringConverter
         {
@@ -64,7 +63,10 @@ namespace GalbeNor.SqlServer.Hadoop
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 return new TypeConverter.StandardValuesCollection(new string[] {
-                    "SUBMIT JOB"
+                    "GET STATUS", "SET STATUS", "GET VERSIONS", "GET OS-ENV", "GET JAVA-SYS-PROPERTIES", "GET CONFIGURATION",
+                    "GET INSTRUMENTATION", "GET BUILD-VERSION", "GET AVAILABLE-TIMEZONES", "GET QUEUE-DUMP", "GET JOBS", "GET BULK JOBS",
+                    "GET JOB", "SET COORDINATOR JOB", "START JOB", "SUSPEND JOB", "RESUME JOB", "DRYRUN JOB", "CHANGE JOB", "RE-RUN JOB",
+                    "KILL JOB", "RE-RUN COORDINATOR JOB", "RE-RUN BUNDLE JOB", "SUBMIT JOB"
                     }
                 );
             }
