@@ -167,11 +167,15 @@ namespace GalbeNor.SqlServer.Hadoop.Tests
         }
 
         [Fact]
-        public void OozieEditorShowsSuspendJobAsAPut()
+        public void OozieEditorShowsEachOperationsMethodAndAction()
         {
             Form view = Open(new OozieWebAPITaskInterface(), new OozieWebAPITask { Operation = "SUSPEND JOB", JobName = "0000001-W" });
             Assert.Equal(new object[] { "PUT", "/oozie/v1/job/", "suspend" },
                 new[] { Value(view, "CRUDMethod"), Value(view, "PathPrefix"), Value(view, "Action") });
+            Edit(view, "Operation", "RE-RUN COORDINATOR JOB");
+            Assert.Equal("coord-rerun", Value(view, "Action"));
+            Edit(view, "Operation", "RE-RUN BUNDLE JOB");
+            Assert.Equal("bundle-rerun", Value(view, "Action"));
             view.Close();
         }
 

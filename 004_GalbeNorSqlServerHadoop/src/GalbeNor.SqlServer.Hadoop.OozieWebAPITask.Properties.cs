@@ -343,16 +343,15 @@ namespace GalbeNor.SqlServer.Hadoop
                         pathPrefix = "/oozie/v1/job/";
                         _action = "kill";
                         break;
-                    // These two re-run cases do not set _action. The action stays whatever an
-                    // earlier operation left, even though the Action list has "coord-rerun" and
-                    // "bundle-rerun".
                     case "RE-RUN COORDINATOR JOB":
                         crudMethod = "PUT";
                         pathPrefix = "/oozie/v1/job/";
+                        _action = "coord-rerun";
                         break;
                     case "RE-RUN BUNDLE JOB":
                         crudMethod = "PUT";
                         pathPrefix = "/oozie/v1/job/";
+                        _action = "bundle-rerun";
                         break;
                     // Submitting posts to the jobs collection, and the action is set to "start".
                     case "SUBMIT JOB":
