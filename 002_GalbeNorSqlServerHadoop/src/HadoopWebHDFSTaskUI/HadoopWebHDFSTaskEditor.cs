@@ -632,7 +632,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                     }
                     else
                     {
-                        properties.BufferSize = 0;
+                        properties.BlockSize = 0;
                     }
                     
                     if (_taskHost.Properties["BufferSize"] != null)
@@ -802,8 +802,9 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 foreach (PropertyDescriptor property in hadoopNetezzaProperties)
                 {
                     // PathPrefix and CRUDMethod are never written to the task. Every other
-                    // property needs a task property of the same name.
-                    if ((property.DisplayName.ToString() != "PathPrefix") && (property.DisplayName.ToString() != "CRUDMethod"))
+                    // property needs a task property of the same name; with no task host there is
+                    // nothing to write to.
+                    if ((_taskHost != null) && (property.DisplayName.ToString() != "PathPrefix") && (property.DisplayName.ToString() != "CRUDMethod"))
                     {
                         // Writes happen one at a time. If one fails, the ones before it stay
                         // written while the dialog stays open and shows the error.
@@ -1488,10 +1489,12 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
                 components.Dispose();
             }
 
-            // Runs after the components are disposed. It works only on the properties object and
+            // Runs after the components are disposed, on Dispose only (not from the finalizer)
+            // and once Load has made the properties. It works only on the properties object and
             // the grid, and any error here is shown by the HideCategories catch rather than thrown
             // out of Dispose.
-            HideCategories("General");
+            if (disposing && properties != null)
+                HideCategories("General");
 
             base.Dispose(disposing);
         }

@@ -654,12 +654,13 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
             try
             {
                 // Copy every property of the edited object, except the fixed ones,
-                // back onto the task host.
+                // back onto the task host, if there is one.
                 foreach (PropertyDescriptor attr in pdc)
                 {
                     // This matches on DisplayName, not Name, so every property's display name must
                     // equal the task property's name.
-                    if (attr.DisplayName.ToString() != "PathPrefix" 
+                    if (_taskHost != null
+                        && attr.DisplayName.ToString() != "PathPrefix" 
                         && attr.DisplayName.ToString() != "CRUDMethod" 
                            && attr.DisplayName.ToString() != "Action")
                     {
@@ -1169,9 +1170,10 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
             // The "General" category is re-applied while the form is being disposed. It runs
             // IsOperation on the current operation, and its reflection edits to the shared
             // Browsable state outlive this form, so the next grid that shows these properties
-            // starts from that operation's field set. It also runs when disposing is false, and it
-            // reads the properties field, which is still null if Load never ran.
-            HideCategories("General");
+            // starts from that operation's field set. It runs only on Dispose, not from the
+            // finalizer, and only once Load has made the properties.
+            if (disposing && properties != null)
+                HideCategories("General");
             base.Dispose(disposing);
         }
 
