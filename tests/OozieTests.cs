@@ -1,3 +1,4 @@
+extern alias oozie;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -204,6 +205,25 @@ namespace GalbeNor.SqlServer.Hadoop.Tests
                 HostEvents validation = new HostEvents(null);
                 Assert.Equal(DTSExecResult.Failure, Host.Validate(invalid.Item1, validation));
                 Assert.Equal(new[] { invalid.Item2 }, validation.Errors);
+            }
+        }
+
+        [Fact]
+        public void ExtendedWebClientGivesUpAfterItsTimeout()
+        {
+            System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                oozie::GalbeNor.SqlServer.Hadoop.ExtendedWebClient client = new oozie::GalbeNor.SqlServer.Hadoop.ExtendedWebClient { Timeout = 500 };
+                Uri url = new Uri("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port + "/oozie/v1/admin/status");
+                System.Threading.Tasks.Task<string> request = System.Threading.Tasks.Task.Run(() => client.DownloadString(url));
+                Assert.True(((System.Threading.Tasks.Task)request).ContinueWith(t => { }).Wait(10000), "the request outlived its timeout");
+                Assert.Equal(System.Net.WebExceptionStatus.Timeout, Assert.IsType<System.Net.WebException>(request.Exception.InnerException).Status);
+            }
+            finally
+            {
+                silent.Stop();
             }
         }
 
