@@ -192,15 +192,18 @@ namespace GalbeNor.SqlServer.Hadoop.Tests
         }
 
         [Fact]
-        public void ValidateReportsAMissingDestinationAndJobType()
+        public void ValidateReportsAMissingDestinationJobTypeAndJobName()
         {
             OozieWebAPITask noDestination = Task("GET STATUS");
             noDestination.DestinationPath = "";
             OozieWebAPITask noJobType = Task("SUBMIT JOB");
             noJobType.SourcePath = Configuration("oozie.wf.application.path", "hdfs://nn/apps/wf");
+            OozieWebAPITask noJobName = Task("CHANGE JOB");
+            noJobName.SourcePath = noJobType.SourcePath;
             foreach (Tuple<OozieWebAPITask, string> invalid in new[] {
                 Tuple.Create(noDestination, "The DestinationPath property must be configured."),
-                Tuple.Create(noJobType, "The JobType property is not configured properly.") })
+                Tuple.Create(noJobType, "The JobType property is not configured properly."),
+                Tuple.Create(noJobName, "The JobName property must be configured.") })
             {
                 HostEvents validation = new HostEvents(null);
                 Assert.Equal(DTSExecResult.Failure, Host.Validate(invalid.Item1, validation));

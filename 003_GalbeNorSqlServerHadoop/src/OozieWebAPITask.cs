@@ -981,10 +981,28 @@ namespace GalbeNor.SqlServer.Hadoop
 							return false;
 						}						
 						break;
-					// CHANGE JOB and RE-RUN JOB check only the source file, not the job name or
-					// Action, although the URL includes both.
+					// CHANGE JOB and RE-RUN JOB check the job name and the source file; the Action
+					// comes from the Operation setter.
 					case "CHANGE JOB":
 					case "RE-RUN JOB":
+						if (isJobNameVariable)
+						{
+							if (jobNameVariable == "")
+							{
+								componentEvents.FireError(0, "OozieWebAPITask", 
+									"The JobNameVariable property must be configured.", "", 0);
+								return false;
+							}
+						}
+						else
+						{
+							if (jobName == "")
+							{
+								componentEvents.FireError(0, "OozieWebAPITask", 
+									"The JobName property must be configured.", "", 0);
+								return false;
+							}
+						}
 						if (isSourcePathVariable)
 						{
 							if (SourceVariable == "")
@@ -1006,6 +1024,24 @@ namespace GalbeNor.SqlServer.Hadoop
 						break;
 					case "RE-RUN COORDINATOR JOB":
 					case "RE-RUN BUNDLE JOB":
+						if (isJobNameVariable)
+						{
+							if (jobNameVariable == "")
+							{
+								componentEvents.FireError(0, "OozieWebAPITask", 
+									"The JobNameVariable property must be configured.", "", 0);
+								return false;
+							}
+						}
+						else
+						{
+							if (jobName == "")
+							{
+								componentEvents.FireError(0, "OozieWebAPITask", 
+									"The JobName property must be configured.", "", 0);
+								return false;
+							}
+						}
 						if (_action.Trim() == "")
 						{
 							componentEvents.FireError(0, "OozieWebAPITask", 
