@@ -472,7 +472,7 @@ namespace GalbeNor.SqlServer.Hadoop
                 System.Diagnostics.FileVersionInfo fv;
                 fv = System.Diagnostics.FileVersionInfo.GetVersionInfo(
                     System.Reflection.Assembly.GetExecutingAssembly().Location);
-                return fv.ToString();
+                return fv.FileVersion;
             }
         }
 

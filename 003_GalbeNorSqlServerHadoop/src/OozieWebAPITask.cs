@@ -493,7 +493,7 @@ namespace GalbeNor.SqlServer.Hadoop
 			{
 				// Get this assemblys version
 				FileVersionInfo fv = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
-				return fv.ToString();
+				return fv.FileVersion;
 			}
 		}
 		
