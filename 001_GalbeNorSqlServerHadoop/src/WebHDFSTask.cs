@@ -1094,7 +1094,7 @@ namespace GalbeNor.SqlServer.Hadoop
 
                 long fileLength = fileInfo.Length;
 
-                FileStream fileStream = new FileStream(_localPathSource, FileMode.Open, FileAccess.Read);
+                using FileStream fileStream = new FileStream(_localPathSource, FileMode.Open, FileAccess.Read);
 
                 BinaryReader binaryReader = new BinaryReader(fileStream);
 
@@ -1108,7 +1108,7 @@ namespace GalbeNor.SqlServer.Hadoop
 
                 fileStream.Dispose();
 
-                Stream requestStream = request.GetRequestStream();
+                using Stream requestStream = request.GetRequestStream();
 
                 BinaryWriter binaryWriter = new BinaryWriter(requestStream);
 
@@ -1116,7 +1116,7 @@ namespace GalbeNor.SqlServer.Hadoop
 
                 binaryWriter.Close();
                 
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
                 Stream responseStream = response.GetResponseStream();
 
@@ -1200,7 +1200,7 @@ namespace GalbeNor.SqlServer.Hadoop
                 request.MaximumResponseHeadersLength = 4;
                 request.Credentials = CredentialCache.DefaultCredentials;
 
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
                 Stream responseStream = response.GetResponseStream();
 

@@ -1323,7 +1323,6 @@ namespace GalbeNor.SqlServer.Hadoop
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 			string result;
 			bool rc = true;
-			HttpWebResponse response;
 			Stream dataStream;
 			StreamReader reader;
 			StreamWriter writer;
@@ -1339,7 +1338,7 @@ namespace GalbeNor.SqlServer.Hadoop
 				request.ReadWriteTimeout = -1;
 				request.Timeout = -1;
 				
-				response = (HttpWebResponse)request.GetResponse();
+				using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 				dataStream = response.GetResponseStream();
 				reader = new StreamReader(dataStream, System.Text.Encoding.UTF8);
 				result = reader.ReadToEnd();
@@ -1397,7 +1396,7 @@ namespace GalbeNor.SqlServer.Hadoop
 				FileInfo file = new FileInfo(_sourcePathSource);
 				long fileSize = file.Length;
 				request.ContentLength = file.Length;
-				FileStream fstream = new FileStream(_sourcePathSource, FileMode.Open, FileAccess.Read);
+				using FileStream fstream = new FileStream(_sourcePathSource, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(fstream);
 				byte[] data = reader.ReadBytes((int)fileSize);
 				reader.Close();
@@ -1406,12 +1405,12 @@ namespace GalbeNor.SqlServer.Hadoop
 				
 				// The request body must be written before GetResponse; closing the writer closes
 				// the request stream, which completes the upload.
-				Stream dataStream = request.GetRequestStream();
+				using Stream dataStream = request.GetRequestStream();
 				BinaryWriter writer = new BinaryWriter(dataStream);
 				writer.Write(data);
 				writer.Close();
 				
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+				using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 				Stream responseStream = response.GetResponseStream();
 				StreamReader sreader = new StreamReader(responseStream, System.Text.Encoding.UTF8);
 				result = sreader.ReadToEnd();
@@ -1471,7 +1470,6 @@ namespace GalbeNor.SqlServer.Hadoop
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 			string result;
 			bool rc = true;
-			HttpWebResponse response;
 			Stream dataStream;
 			StreamReader reader;
 			StreamWriter writer;
@@ -1489,7 +1487,7 @@ namespace GalbeNor.SqlServer.Hadoop
 				request.MaximumResponseHeadersLength = 4;
 				request.Credentials = CredentialCache.DefaultCredentials;
 
-				response = (HttpWebResponse)request.GetResponse();
+				using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 				dataStream = response.GetResponseStream();
 				reader = new StreamReader(dataStream, System.Text.Encoding.UTF8);
 				result = reader.ReadToEnd();
