@@ -1283,9 +1283,8 @@ namespace GalbeNor.SqlServer.Hadoop
                     (operation == "SETPERMISSION"))
                 {
                     // The permission is kept as decimal digits that read as octal, for example
-                    // 755. It is only range-checked against 0..777, so a digit such as 8 or 9 (for
-                    // example 789) passes this check.
-                    if (permission < 0 || permission > 777)
+                    // 755: within 0..777 and with no digit 8 or 9.
+                    if (permission < 0 || permission > 777 || permission.ToString().IndexOfAny(new char[] { '8', '9' }) >= 0)
                     {
                         componentEvents.FireError(0, "HadoopWebHDFSTask", "The Permission property must be configured.", "", 0);
                         return false;
