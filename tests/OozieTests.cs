@@ -221,8 +221,8 @@ namespace GalbeNor.SqlServer.Hadoop.Tests
                 oozie::GalbeNor.SqlServer.Hadoop.ExtendedWebClient client = new oozie::GalbeNor.SqlServer.Hadoop.ExtendedWebClient { Timeout = 500 };
                 Uri url = new Uri("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port + "/oozie/v1/admin/status");
                 System.Threading.Tasks.Task<string> request = System.Threading.Tasks.Task.Run(() => client.DownloadString(url));
-                Assert.True(((System.Threading.Tasks.Task)request).ContinueWith(t => { }).Wait(10000), "the request outlived its timeout");
-                Assert.Equal(System.Net.WebExceptionStatus.Timeout, Assert.IsType<System.Net.WebException>(request.Exception.InnerException).Status);
+                AggregateException failure = Assert.Throws<AggregateException>(() => request.Wait(10000));    // no throw: it outlived its timeout
+                Assert.Equal(System.Net.WebExceptionStatus.Timeout, Assert.IsType<System.Net.WebException>(failure.InnerException).Status);
             }
             finally
             {
