@@ -97,7 +97,7 @@ namespace GalbeNor.SqlServer.Hadoop
         private bool isLocalPathVariable;
         private bool isRemotePathVariable;
         private bool isRenamePathVariable;
-        private int offSet;
+        private int offset;
         private int bytes;
         /// <summary>
         /// Written as a decimal int that reads like an octal mode; it is stored as given, with no
@@ -370,11 +370,11 @@ namespace GalbeNor.SqlServer.Hadoop
         {
             get
             {
-                return this.offSet;
+                return this.offset;
             }
             set
             {
-                this.offSet = value;
+                this.offset = value;
             }
         }
         [Browsable(false), Category("Options"), Description("Specifies the number of bytes to be processed.")]

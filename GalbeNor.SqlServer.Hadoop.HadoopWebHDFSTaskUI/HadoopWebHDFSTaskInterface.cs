@@ -58,10 +58,10 @@ namespace GalbeNor.SqlServer.Hadoop
             // The task host and service provider go in through the constructor and are then
             // assigned again through the editor's properties, so both routes receive the same
             // objects.
-            HadoopWebHDFSTaskEditor hadoopform = new HadoopWebHDFSTaskEditor(_taskHost, _serviceProvider);
-            hadoopform.TaskHost = _taskHost;
-            hadoopform.ServiceProvider = _serviceProvider;
-            return hadoopform;
+            HadoopWebHDFSTaskEditor editor = new HadoopWebHDFSTaskEditor(_taskHost, _serviceProvider);
+            editor.TaskHost = _taskHost;
+            editor.ServiceProvider = _serviceProvider;
+            return editor;
 
         }
 

@@ -343,14 +343,14 @@ namespace GalbeNor.SqlServer.Hadoop
         private string _renamePathSource = "";
         private Variable _renameVariableSource;
 
-        private int offSet = 0;
+        private int offset = 0;
         [Description("Specifies the starting byte position.")]
         [Browsable(true)]
         [Category("Options")]
         public int Offset
         {
-            get { return offSet; }
-            set { offSet = value; }
+            get { return offset; }
+            set { offset = value; }
         }
 
         private int bytes = 0;
@@ -526,7 +526,7 @@ namespace GalbeNor.SqlServer.Hadoop
             }
             catch (Exception ex)
             {
-                componentEvents.FireError(0, "HadoopWebHDFSTask", ex.Message.ToString(), "", 0);
+                componentEvents.FireError(0, "HadoopWebHDFSTask", ex.Message, "", 0);
                 return DTSExecResult.Failure;
             }
 
@@ -661,7 +661,7 @@ namespace GalbeNor.SqlServer.Hadoop
                             , _remotePathSource
                             , operation
                             , userName
-                            , offSet
+                            , offset
                             , bytes
                             , bufferSize).Replace("&length=0", "").Replace("&buffersize=0", ""));
                         break;
@@ -834,7 +834,7 @@ namespace GalbeNor.SqlServer.Hadoop
             // read without a null check, so a package missing any attribute throws a
             // NullReferenceException.
             if (node.Name != "HadoopWebHDFSTask")
-                throw new Exception(string.Format("Unexpected task element when loading task - {0}.", "HadoopTask")); ;
+                throw new Exception(string.Format("Unexpected task element when loading task - {0}.", "HadoopTask"));
 
             //Load task properties.
             host = node.Attributes.GetNamedItem("Host").Value;
@@ -860,7 +860,7 @@ namespace GalbeNor.SqlServer.Hadoop
             blockSize = Convert.ToInt32(node.Attributes.GetNamedItem("BlockSize").Value);
             bufferSize = Convert.ToInt64(node.Attributes.GetNamedItem("BufferSize").Value);
             bytes = Convert.ToInt32(node.Attributes.GetNamedItem("Bytes").Value);
-            offSet = Convert.ToInt32(node.Attributes.GetNamedItem("Offset").Value);
+            offset = Convert.ToInt32(node.Attributes.GetNamedItem("Offset").Value);
             
             replication = Convert.ToInt32(node.Attributes.GetNamedItem("Replication").Value);
             owner = node.Attributes.GetNamedItem("Owner").Value;
@@ -981,7 +981,7 @@ namespace GalbeNor.SqlServer.Hadoop
             taskElement.Attributes.Append(attribute);
             
             attribute = doc.CreateAttribute(string.Empty, "Offset", string.Empty);
-            attribute.Value = offSet.ToString();
+            attribute.Value = offset.ToString();
             taskElement.Attributes.Append(attribute);
 
             // The task element is appended as the document's root. The host supplies an empty
@@ -1012,11 +1012,11 @@ namespace GalbeNor.SqlServer.Hadoop
                 variableDispenser.LockOneForRead(variableQualifiedName, ref vars);
                 if (vars != null)
                 {
-                    foreach (Variable var in vars)
+                    foreach (Variable candidate in vars)
                     {
-                        if (var.QualifiedName == variableQualifiedName)
+                        if (candidate.QualifiedName == variableQualifiedName)
                         {
-                            variable = var;
+                            variable = candidate;
                         }
                     }
                 }
@@ -1031,15 +1031,15 @@ namespace GalbeNor.SqlServer.Hadoop
         /// Check the input property.
         /// </summary>
         /// <param name="selectedVariable">Selected variable</param>
-        /// <param name="_variable">Variable whose value is read</param>
+        /// <param name="variable">Variable whose value is read</param>
         /// <returns>File path</returns>
-        private string GetFilePathSource(Variable selectedVariable, Variable _variable)
+        private string GetFilePathSource(Variable selectedVariable, Variable variable)
         {
             if (selectedVariable != null)
             {
                 // The variable's value must be a string. Any other type makes this cast throw,
                 // which surfaces through the caller's catch.
-                return (string)_variable.Value;
+                return (string)variable.Value;
             }
             return "";
         }
@@ -1087,8 +1087,8 @@ namespace GalbeNor.SqlServer.Hadoop
                 // client giving up.
                 request.AllowAutoRedirect = true;
                 request.MaximumAutomaticRedirections = 10000;
-                request.ReadWriteTimeout = -1;
-                request.Timeout = -1;
+                request.ReadWriteTimeout = System.Threading.Timeout.Infinite;
+                request.Timeout = System.Threading.Timeout.Infinite;
                 
                 FileInfo fileInfo = new FileInfo(_localPathSource);
 
@@ -1458,7 +1458,7 @@ namespace GalbeNor.SqlServer.Hadoop
 
                 if ((operation == "OPEN"))
                 {
-                    if (offSet < 0)
+                    if (offset < 0)
                     {
                         componentEvents.FireError(0, "HadoopWebHDFSTask", "The Offsit property is not configured properly.", "", 0);
                         return false;

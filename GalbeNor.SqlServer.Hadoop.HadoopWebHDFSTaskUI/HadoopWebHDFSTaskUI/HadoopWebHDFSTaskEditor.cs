@@ -782,7 +782,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             {
                 // Any failure during load is shown and swallowed. The dialog still opens with
                 // whatever values were set up to that point.
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -795,20 +795,20 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
         {
             // Descriptors are taken from the grid's object, so hidden properties are written back
             // too. The cleared half of each path/variable pair is saved as an empty string.
-            PropertyDescriptorCollection hadoopNetezzaProperties = TypeDescriptor.GetProperties(progProperties.SelectedObject);
+            PropertyDescriptorCollection descriptors = TypeDescriptor.GetProperties(progProperties.SelectedObject);
 
             try
             {
-                foreach (PropertyDescriptor property in hadoopNetezzaProperties)
+                foreach (PropertyDescriptor property in descriptors)
                 {
                     // PathPrefix and CRUDMethod are never written to the task. Every other
                     // property needs a task property of the same name; with no task host there is
                     // nothing to write to.
-                    if ((_taskHost != null) && (property.DisplayName.ToString() != "PathPrefix") && (property.DisplayName.ToString() != "CRUDMethod"))
+                    if ((_taskHost != null) && (property.DisplayName != "PathPrefix") && (property.DisplayName != "CRUDMethod"))
                     {
                         // Writes happen one at a time. If one fails, the ones before it stay
                         // written while the dialog stays open and shows the error.
-                        _taskHost.Properties[property.DisplayName.ToString()].SetValue(_taskHost, property.GetValue(progProperties.SelectedObject));
+                        _taskHost.Properties[property.DisplayName].SetValue(_taskHost, property.GetValue(progProperties.SelectedObject));
                     }
                 }
 
@@ -818,7 +818,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -890,7 +890,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -934,7 +934,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -979,7 +979,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -993,11 +993,11 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
         /// properties. This order matters: HideFields alone would show both halves of every pair in
         /// the list.
         /// </summary>
-        private void IsOperation(string isOperation)
+        private void IsOperation(string operation)
         {
             // Matching is exact and case-sensitive. An unknown or empty operation changes nothing
             // before the Refresh.
-            switch (isOperation)
+            switch (operation)
             {
                 case "OPEN":
                     {                        
@@ -1310,7 +1310,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -1342,7 +1342,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -1350,7 +1350,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
         /// Makes exactly the named properties visible and hides all others on the properties type.
         /// It does not refresh the grid, so callers must call Refresh afterwards.
         /// </summary>
-        private void HideFields(string[] isFields)
+        private void HideFields(string[] fields)
         {
             Type type = properties.GetType();
             // Only public properties are enumerated. Each must also have a TypeDescriptor entry
@@ -1362,32 +1362,27 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             {
                 foreach (PropertyInfo pi in props)
                 {
-                    // The category is read but does not affect visibility. The field lists alone
-                    // decide it.
-                    AttributeCollection attributes = TypeDescriptor.GetProperties(properties)[pi.Name].Attributes;
-                    CategoryAttribute category = (CategoryAttribute)(attributes[typeof(CategoryAttribute)]);                    
-
-                    if (isFields.Contains(pi.Name))
+                    if (fields.Contains(pi.Name))
                     {                        
-                        PropertyDescriptor pdl = TypeDescriptor.GetProperties(properties)[pi.Name];
-                        BrowsableAttribute al = (BrowsableAttribute)pdl.Attributes[typeof(BrowsableAttribute)];
+                        PropertyDescriptor descriptor = TypeDescriptor.GetProperties(properties)[pi.Name];
+                        BrowsableAttribute attribute = (BrowsableAttribute)descriptor.Attributes[typeof(BrowsableAttribute)];
 
-                        FieldInfo fieldToChangeL = BrowsableField(al);
-                        fieldToChangeL.SetValue(al, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
+                        FieldInfo field = BrowsableField(attribute);
+                        field.SetValue(attribute, true, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
                     }
                     else
                     {
-                        PropertyDescriptor pdl = TypeDescriptor.GetProperties(properties)[pi.Name];
-                        BrowsableAttribute al = (BrowsableAttribute)pdl.Attributes[typeof(BrowsableAttribute)];
+                        PropertyDescriptor descriptor = TypeDescriptor.GetProperties(properties)[pi.Name];
+                        BrowsableAttribute attribute = (BrowsableAttribute)descriptor.Attributes[typeof(BrowsableAttribute)];
 
-                        FieldInfo fieldToChangeL = BrowsableField(al);
-                        fieldToChangeL.SetValue(al, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
+                        FieldInfo field = BrowsableField(attribute);
+                        field.SetValue(attribute, false, BindingFlags.NonPublic | BindingFlags.Instance, null, null);
                     }
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
@@ -1401,7 +1396,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
         {
             try
             {
-                switch (((PropertyGrid)s).SelectedGridItem.Label.ToString())
+                switch (((PropertyGrid)s).SelectedGridItem.Label)
                 {
                     case "IsLocalPathVariable":
                         {
@@ -1464,7 +1459,7 @@ namespace GalbeNor.SqlServer.Hadoop.HadoopWebHDFSTaskUI
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Source.ToString() + ": " + ex.Message.ToString(), "Property Editor Error");
+                MessageBox.Show(ex.Source + ": " + ex.Message, "Property Editor Error");
             }
         }
 
