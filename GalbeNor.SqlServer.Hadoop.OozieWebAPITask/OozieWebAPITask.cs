@@ -55,7 +55,7 @@ namespace GalbeNor.SqlServer.Hadoop
 		private string	_scope = "";
 		private string	_value = "";
 		private string	_filter = "";
-		private int		_offSet = 0;
+		private int		_offset = 0;
 		private int		_length = 0;
 		private string	_timeZone = "GMT";
 		private string	_bulk = "";
@@ -434,8 +434,8 @@ namespace GalbeNor.SqlServer.Hadoop
 		Description("Specifies the start position of pagination when listing job information.")]
 		public int Offset
 		{
-			get { return _offSet; }
-			set { _offSet = value; }
+			get { return _offset; }
+			set { _offset = value; }
 		}
 		
 		[Category("Query String Options"), Browsable(false),
@@ -534,7 +534,7 @@ namespace GalbeNor.SqlServer.Hadoop
 
 			} catch (Exception ex)
 			{
-				componentEvents.FireError(0, "OozieWebAPITask", ex.Message.ToString(), "", 0);
+				componentEvents.FireError(0, "OozieWebAPITask", ex.Message, "", 0);
 
 				return DTSExecResult.Failure;
 			}		
@@ -553,7 +553,6 @@ namespace GalbeNor.SqlServer.Hadoop
 			IDTSComponentEvents componentEvents, IDTSLogging log, object txn)
 		{
 			Uri url;
-			DTSExecResult result;
 				
 			try
 			{
@@ -784,9 +783,8 @@ namespace GalbeNor.SqlServer.Hadoop
 			{
 				componentEvents.FireError(0, "OozieWebAPITask", ex.Message, "", 0);
 
-				result = DTSExecResult.Failure;
+				return DTSExecResult.Failure;
 			}		
-			return result;
 		}
 		
 		#endregion
@@ -1126,7 +1124,7 @@ namespace GalbeNor.SqlServer.Hadoop
 			_scope = node.Attributes.GetNamedItem("Scope").Value;
 			_value = node.Attributes.GetNamedItem("Value").Value;
 			_filter = node.Attributes.GetNamedItem("Filter").Value;
-			_offSet = Convert.ToInt32(node.Attributes.GetNamedItem("Offset").Value);
+			_offset = Convert.ToInt32(node.Attributes.GetNamedItem("Offset").Value);
 			_length = Convert.ToInt32(node.Attributes.GetNamedItem("Length").Value);
 			_timeZone = node.Attributes.GetNamedItem("TimeZone").Value;
 			_bulk = node.Attributes.GetNamedItem("Bulk").Value;
@@ -1139,133 +1137,133 @@ namespace GalbeNor.SqlServer.Hadoop
 		void IDTSComponentPersist.SaveToXML(XmlDocument doc, IDTSInfoEvents infoEvents)
 		{
 			// The attribute names written here must match the names read in LoadFromXML.
-			XmlNode myNode = doc.CreateElement(string.Empty, "OozieWebAPITask", string.Empty);
+			XmlNode taskElement = doc.CreateElement(string.Empty, "OozieWebAPITask", string.Empty);
 
 			XmlAttribute attribute;
 
 			attribute = doc.CreateAttribute(string.Empty, "Host", string.Empty);
 			attribute.Value = host.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Port", string.Empty);
 			attribute.Value = port.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Operation", string.Empty);
 			attribute.Value = operation.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "PathPrefix", string.Empty);
 			attribute.Value = pathPrefix.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "CRUDMethod", string.Empty);
 			attribute.Value = crudMethod.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "SourcePath", string.Empty);
 			attribute.Value = sourcePath.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "SourceVariable", string.Empty);
 			attribute.Value = sourceVariable.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "IsSourcePathVariable", string.Empty);
 			attribute.Value = isSourcePathVariable.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "DestinationPath", string.Empty);
 			attribute.Value = destinationPath.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "DestinationVariable", string.Empty);
 			attribute.Value = destinationVariable.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "IsDestinationPathVariable", string.Empty);
 			attribute.Value = isDestinationPathVariable.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "JobName", string.Empty);
 			attribute.Value = jobName.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "JobNameVariable", string.Empty);
 			attribute.Value = jobNameVariable.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "IsJobNameVariable", string.Empty);
 			attribute.Value = isJobNameVariable.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "SystemMode", string.Empty);
 			attribute.Value = _systemMode.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Action", string.Empty);
 			attribute.Value = _action.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "JobType", string.Empty);
 			attribute.Value = _jobType.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "RefreshFlag", string.Empty);
 			attribute.Value = _refreshFlag.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "NoCleanupFlag", string.Empty);
 			attribute.Value = _nocleanupFlag.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Type", string.Empty);
 			attribute.Value = _type.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Scope", string.Empty);
 			attribute.Value = _scope.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Value", string.Empty);
 			attribute.Value = _value.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Filter", string.Empty);
 			attribute.Value = _filter.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Offset", string.Empty);
-			attribute.Value = _offSet.ToString();
-			myNode.Attributes.Append(attribute);
+			attribute.Value = _offset.ToString();
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Length", string.Empty);
 			attribute.Value = _length.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "TimeZone", string.Empty);
 			attribute.Value = _timeZone.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Bulk", string.Empty);
 			attribute.Value = _bulk.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "Show", string.Empty);
 			attribute.Value = _show.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "ShowKillFlag", string.Empty);
 			attribute.Value = _showKillFlag.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 			
 			attribute = doc.CreateAttribute(string.Empty, "StartJobFlag", string.Empty);
 			attribute.Value = _startJobFlag.ToString();
-			myNode.Attributes.Append(attribute);
+			taskElement.Attributes.Append(attribute);
 
 			// The element is appended as the root of the document passed in, so the document must
 			// not already contain a root element.
-			doc.AppendChild(myNode);
+			doc.AppendChild(taskElement);
 		}
 		#endregion
 
@@ -1308,12 +1306,12 @@ namespace GalbeNor.SqlServer.Hadoop
 		/// InvalidCastException, which Execute's catch reports as an error. A missing variable
 		/// (null) yields "", not an error.
 		/// </summary>
-		private string GetFilePathSource(Variable selectedVariable, Variable _variable)
+		private string GetFilePathSource(Variable selectedVariable, Variable variable)
 		{
 			string result = "";
 			if (selectedVariable != null)
 			{
-				result = (String)_variable.Value;
+				result = (String)variable.Value;
 			}
 			return result;
 		}
@@ -1332,11 +1330,10 @@ namespace GalbeNor.SqlServer.Hadoop
 				request.Method = crudMethod;
 				request.ContentType = "application/xml;charset=UTF-8";
 				request.AllowAutoRedirect = true;
-				// Negative timeouts mean no timeout at all, so an unresponsive server blocks the
-				// task indefinitely.
+				// With infinite timeouts an unresponsive server blocks the task indefinitely.
 				request.MaximumAutomaticRedirections = 10000;
-				request.ReadWriteTimeout = -1;
-				request.Timeout = -1;
+				request.ReadWriteTimeout = System.Threading.Timeout.Infinite;
+				request.Timeout = System.Threading.Timeout.Infinite;
 				
 				using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 				dataStream = response.GetResponseStream();
@@ -1387,8 +1384,8 @@ namespace GalbeNor.SqlServer.Hadoop
 				request.ContentType = "application/xml;charset=UTF-8";
 				request.AllowAutoRedirect = true;
 				request.MaximumAutomaticRedirections = 10000;
-				request.ReadWriteTimeout = -1;
-				request.Timeout = -1;
+				request.ReadWriteTimeout = System.Threading.Timeout.Infinite;
+				request.Timeout = System.Threading.Timeout.Infinite;
 
 				// The whole source file is read into memory. The (int) cast limits it to
 				// int.MaxValue bytes, and ContentLength must equal the number of bytes written, or
@@ -1446,12 +1443,12 @@ namespace GalbeNor.SqlServer.Hadoop
 		{
 			try
 			{
-				using (ExtendedWebClient myClient = new ExtendedWebClient())
+				using (ExtendedWebClient client = new ExtendedWebClient())
 				{
 					// This sets the request's Content-Type header; the response is saved to the
 					// destination path as raw bytes without any check of its body.
-					myClient.Headers.Add("Content-Type", "application/octet-stream"); // binary
-					myClient.DownloadFile(url, _destinationPathSource);
+					client.Headers.Add("Content-Type", "application/octet-stream"); // binary
+					client.DownloadFile(url, _destinationPathSource);
 				}
 				return true;
 			} catch (WebException ex)

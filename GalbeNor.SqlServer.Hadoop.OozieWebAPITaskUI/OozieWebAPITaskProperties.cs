@@ -181,13 +181,13 @@ namespace GalbeNor.SqlServer.Hadoop
         {
             // Setup the variable converter
             VariablesPropertyConverter.values.Clear();
-            foreach (Variable var in taskHost.Variables)
+            foreach (Variable variable in taskHost.Variables)
             {
                 // Only user-defined string variables are listed, because they hold paths and job
                 // names. System variables and variables of other types are left out.
-                if (!var.SystemVariable && var.DataType == System.TypeCode.String)
+                if (!variable.SystemVariable && variable.DataType == System.TypeCode.String)
                 {
-                    VariablesPropertyConverter.values.Add(var.QualifiedName);
+                    VariablesPropertyConverter.values.Add(variable.QualifiedName);
                 }
             }
         }
@@ -698,14 +698,14 @@ namespace GalbeNor.SqlServer.Hadoop
         /// <summary>
         /// Pagination starts at 1, not 0.
         /// </summary>
-        private int _offSet = 1;
+        private int _offset = 1;
         [Category("Query String Options"),
         Description("Specifies the start position of pagination when listing job information."),
         Browsable(false)]
         public int Offset 
         { 
-            get {return _offSet;}
-            set {_offSet = value;}
+            get {return _offset;}
+            set {_offset = value;}
         }
 
         /// <summary>

@@ -650,23 +650,23 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
         /// </summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
-            PropertyDescriptorCollection pdc = TypeDescriptor.GetProperties(progProperties.SelectedObject);
+            PropertyDescriptorCollection descriptors = TypeDescriptor.GetProperties(progProperties.SelectedObject);
             try
             {
                 // Copy every property of the edited object, except the fixed ones,
                 // back onto the task host, if there is one.
-                foreach (PropertyDescriptor attr in pdc)
+                foreach (PropertyDescriptor property in descriptors)
                 {
                     // This matches on DisplayName, not Name, so every property's display name must
                     // equal the task property's name.
                     if (_taskHost != null
-                        && attr.DisplayName.ToString() != "PathPrefix" 
-                        && attr.DisplayName.ToString() != "CRUDMethod" 
-                           && attr.DisplayName.ToString() != "Action")
+                        && property.DisplayName != "PathPrefix" 
+                        && property.DisplayName != "CRUDMethod" 
+                           && property.DisplayName != "Action")
                     {
                         // Hidden properties are written back too, so cleared fields such as an
                         // unused source path overwrite what was stored on the task.
-                        _taskHost.Properties[attr.DisplayName.ToString()].SetValue(_taskHost, attr.GetValue(progProperties.SelectedObject));
+                        _taskHost.Properties[property.DisplayName].SetValue(_taskHost, property.GetValue(progProperties.SelectedObject));
                     }
                 }
 
@@ -825,9 +825,9 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
         /// operation string that matches no case, the field visibility is left as it was, and only
         /// the grid is refreshed.
         /// </summary>
-        private void IsOperation(string isOperation)
+        private void IsOperation(string operation)
         {
-            switch (isOperation)
+            switch (operation)
             {
                case "GET STATUS":
                     HideFields(_operationGET_STATUS);
@@ -867,8 +867,6 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                     else IsDestinationPathVariable(false); 
                     break;
 
-                //GET INSTRUMENTATION
-                //GET BUILD-VERSION
                 case "GET INSTRUMENTATION":
                     HideFields(_operationGET_INSTRUMENTATION);
                     if (properties.IsDestinationPathVariable == true) IsDestinationPathVariable(true); 
@@ -880,13 +878,6 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                     if (properties.IsDestinationPathVariable == true) IsDestinationPathVariable(true); 
                     else IsDestinationPathVariable(false); 
                     break;
-
-
-                //GET AVAILABLE-TIMEZONES
-                //GET QUEUE-DUMP
-                //GET JOBS
-                //GET BULK JOBS
-                //GET JOB
 
                 case "GET AVAILABLE-TIMEZONES":
                     HideFields(_operationGET_AVAILABLE_TIMEZONES);
@@ -918,10 +909,6 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                     if (properties.IsJobNameVariable == true) IsJobNameVariable(true); else IsJobNameVariable(false);
                     break;
 
-                //SET COORDINATOR JOB
-                //RE-RUN COORDINATOR JOB
-                //RE-RUN BUNDLE JOB
-
                 case "SET COORDINATOR JOB":
                     HideFields(_operationSET_COORDINATOR_JOB);
                     if (properties.IsDestinationPathVariable == true) IsDestinationPathVariable(true); else IsDestinationPathVariable(false);
@@ -939,15 +926,6 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
                     if (properties.IsDestinationPathVariable == true) IsDestinationPathVariable(true); else IsDestinationPathVariable(false);
                     if (properties.IsJobNameVariable == true) IsJobNameVariable(true); else IsJobNameVariable(false);
                     break;
-
-                //SUBMIT JOB
-                //START JOB
-                //SUSPEND JOB
-                //RESUME JOB
-                //DRYRUN JOB
-                //CHANGE JOB
-                //RE-RUN JOB
-                //KILL JOB
 
                 case "SUBMIT JOB":
                     HideFields(_operationSUBMIT_JOB);
@@ -1055,11 +1033,11 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
         }
 
         /// <summary>
-        /// Shows every public property of the properties object whose name is in isFields and hides
+        /// Shows every public property of the properties object whose name is in fields and hides
         /// all the others. Names are compared exactly and are case-sensitive. Passing
         /// _operationOPTIONS, whose only entry is "", hides every property.
         /// </summary>
-        private void HideFields(string[] isFields)
+        private void HideFields(string[] fields)
         {
             Type type = properties.GetType();
             PropertyInfo[] propertyInfos = type.GetProperties();
@@ -1067,14 +1045,10 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
             {
                 foreach (PropertyInfo pi in propertyInfos)
                 {
-                    // The category attribute is fetched but never used to decide whether a
-                    // property is shown.
-                    AttributeCollection attributes = TypeDescriptor.GetProperties(properties)[pi.Name].Attributes;
-                    CategoryAttribute ctAttribute = (CategoryAttribute)attributes[typeof(CategoryAttribute)];
                     
                     // Contains here is the LINQ extension on string[], which matches names by
                     // ordinal equality.
-                    if (isFields.Contains(pi.Name))
+                    if (fields.Contains(pi.Name))
                     {
                         PropertyDescriptor descriptor = TypeDescriptor.GetProperties(properties)[pi.Name];
                         BrowsableAttribute attribute = (BrowsableAttribute)descriptor.Attributes[typeof(BrowsableAttribute)];
@@ -1111,7 +1085,7 @@ namespace GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI
         {
             try
             {
-                switch (((PropertyGrid)s).SelectedGridItem.Label.ToString())
+                switch (((PropertyGrid)s).SelectedGridItem.Label)
                 {
                     case "IsSourcePathVariable":
                         if (Convert.ToBoolean(((PropertyGrid)s).SelectedGridItem.Value))
