@@ -12,15 +12,15 @@ namespace GalbeNor.SqlServer.Hadoop
 
         protected override WebRequest GetWebRequest(Uri address)
         {
-            WebRequest objWebRequest = base.GetWebRequest(address);
+            WebRequest request = base.GetWebRequest(address);
             // Only HTTP requests get keep-alive off and the client's timeout, infinite by default so
             // a long scheduler call is never cut short; other request types pass through unchanged.
-            if (objWebRequest is HttpWebRequest)
+            if (request is HttpWebRequest httpRequest)
             {
-                (objWebRequest as HttpWebRequest).KeepAlive = false;
-                (objWebRequest as HttpWebRequest).Timeout = this.Timeout;
+                httpRequest.KeepAlive = false;
+                httpRequest.Timeout = this.Timeout;
             }
-            return objWebRequest;
+            return request;
         }
 
         public ExtendedWebClient()

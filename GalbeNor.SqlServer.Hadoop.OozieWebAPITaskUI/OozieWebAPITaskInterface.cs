@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Microsoft.SqlServer.Dts.Design;
 using Microsoft.SqlServer.Dts.Runtime;
 using Microsoft.SqlServer.Dts.Runtime.Design;
+using GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI;
 
 namespace GalbeNor.SqlServer.Hadoop
 {
@@ -37,7 +38,7 @@ namespace GalbeNor.SqlServer.Hadoop
         /// </summary>
         public ContainerControl GetView()
         {
-            GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI.OozieWebAPITaskEditor editor = new GalbeNor.SqlServer.Hadoop.OozieWebAPITaskUI.OozieWebAPITaskEditor(this._taskHost, this._serviceProvider);
+            OozieWebAPITaskEditor editor = new OozieWebAPITaskEditor(this._taskHost, this._serviceProvider);
             editor.TaskHost = this._taskHost;
             editor.ServiceProvider = this._serviceProvider;
             return editor;
